@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Overrides nothing, so every call runs BaseFlurryAdapter's own implementation.
+/// </summary>
+public class FlurryiOSAdapter : BaseFlurryAdapter<FlurryiOSAdapter>
+{
+	public FlurryiOSAdapter()
+	{
+	}
+}
