@@ -42,10 +42,11 @@ public class UIGameViewController : UIViewController
 		this.Tutorial.SetActive(ChaptersController.Instance.CurrentChapterNumber == 0 &&
 		                        ChaptersController.Instance.CurrentStageNumber == 0);
 		// Play pauses for the tutorial only on the first stage of the first chapter, and only
-		// while the state is Current. In every other case the tutorial stays hidden.
+		// when it was started from the menus (the state is still MainMenu while StartStage shows
+		// this window). In every other case the tutorial stays hidden.
 		if (ChaptersController.Instance.CurrentChapterNumber == 0 &&
 		    ChaptersController.Instance.CurrentStageNumber == 0 &&
-		    GameController.Instance.State == GameController.GameState.Current) 
+		    GameController.Instance.State == GameController.GameState.MainMenu) 
 		{
 			// A timeScale of 0 freezes time-driven play until OnTutorialButtonClick sets it back
 			// to 1 and the state to Game.
