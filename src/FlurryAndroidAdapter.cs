@@ -39,7 +39,7 @@ public class FlurryAndroidAdapter : BaseFlurryAdapter<FlurryAndroidAdapter>
 
 	public override void DisplayAdForSpace(string space, FlurryAdPlace adPlace)
 	{
-		FlurryAndroid.displayAd("space", FlurryAdPlacement.Standard, (long)1000);
+		FlurryAndroid.displayAd(space, FlurryAdPlacement.Standard, (long)1000);
 		Debug.Log("----------------------> DISPLAYING AD FOR SPACE !!!! <----------------------");
 	}
 
