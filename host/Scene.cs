@@ -133,8 +133,8 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The tower stands at the left; units come from the right on the ground and sea row
-	/// (y -0.75) or the air row (y 1.2) and stop between x -1.2 and 2.4.
+	/// The tower stands at the left; units come from the right on the ground and sea
+	/// rows (y -0.75 and -0.8) or the air row (y 1.2) and stop between x -1.2 and 2.4.
 	/// </summary>
 	static void CreateField(Transform game, UnitsController units)
 	{
@@ -161,7 +161,7 @@ public static class Scene
 		units.SpawnPoints = new List<Transform> { null };
 		for (int type = 1; type <= 15; type++)
 		{
-			units.SpawnPoints.Add(Make("SpawnPoint" + type, game, 3.5f, type >= 13 ? 1.2f : -0.75f).transform);
+			units.SpawnPoints.Add(Make("SpawnPoint" + type, game, 3.5f, type >= 13 ? 1.2f : type >= 8 ? -0.8f : -0.75f).transform);
 		}
 		units.StopPoints = new List<StopPoint>();
 		for (int i = 0; i < 10; i++)
