@@ -55,7 +55,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		/// <summary>A folder under the user's local data; a test may point it elsewhere.</summary>
-		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "tower-defence");
+		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "tower-defence");
 
 		public static void OpenURL(string url)
 		{
