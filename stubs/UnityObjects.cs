@@ -78,10 +78,6 @@ namespace UnityEngine
 		internal bool active = true;
 		private readonly Transform _transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -168,11 +164,6 @@ namespace UnityEngine
 			return component;
 		}
 
-		public void SendMessage(string methodName)
-		{
-			Engine.SendMessage(this, methodName, null);
-		}
-
 		public void SendMessage(string methodName, object value)
 		{
 			Engine.SendMessage(this, methodName, value);
@@ -215,11 +206,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
 			return go.GetComponentsInChildren<T>();
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value);
 		}
 	}
 
