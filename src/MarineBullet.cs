@@ -18,8 +18,7 @@ public class MarineBullet : Bullet
 		if (Vector3.SqrMagnitude(TargetPosition - transform.position) <= 0.001f)
 		{
 			UnitsController.Instance.Tower.HP -= Damage;
-			var explode = (MarineBulletExplode)Instantiate(MarineBulletExplodePrefab, transform.position, Quaternion.identity);
-			explode.Damage = Damage;
+			Instantiate(MarineBulletExplodePrefab, transform.position, Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}

@@ -27,8 +27,7 @@ public class TankBullet : Bullet
 	#region Implementation
 	private void Explode()
 	{
-		var explode = (TankBulletExplode)Instantiate(TankBulletExplodePrefab, transform.position, Quaternion.identity);
-		explode.Damage = Damage;
+		Instantiate(TankBulletExplodePrefab, transform.position, Quaternion.identity);
 		Destroy(gameObject);
 	}
 	#endregion
