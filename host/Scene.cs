@@ -293,6 +293,8 @@ public static class Scene
 		airplane.BulletPrefab = tankBullet;
 		airplane.Barrel = Make("Barrel", airplane.transform, 0, -0.1f).transform;
 		airplane.TankExplodePrefab = tankExplode;
+		// Its Start is empty, so this rim stays: the bomb leaves the shooting point (x -0.15) over the tower at x -2.5.
+		airplane.StartShootingRim = -2.35f;
 
 		var ufo = CreateUnit<Ufo>("Ufo", 30, 3, 0.5f, 2f);
 		ufo.BulletPrefab = marineBullet;

@@ -154,6 +154,7 @@ public class RuleTests : GameTest
 	[InlineData(2)]
 	[InlineData(3)]
 	[InlineData(12)]
+	[InlineData(14)]
 	public void Attacks_ShotsShellsRamsAndTorpedoesHurtTheTower(int type)
 	{
 		Won(1);
