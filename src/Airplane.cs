@@ -100,6 +100,7 @@ public class Airplane : Unit
 
 			collider2D.enabled = false;			
 			Destroy(gameObject, 1.0f);
+			Death();
 
 			IsHited = true;
 

@@ -120,6 +120,7 @@ public class Defender : MonoBehaviour
 		{
 			_rayToMouse.direction = p;   
 			mousePos = _rayToMouse.GetPoint(MaxStretch);   // make sure mouse position is with the max stretch length circle
+			_stretch = _maxStretchSqr;   // and the shot no faster than at that circle
 		}
 		
 		// Set the catapult anchor to the position of the dragger

@@ -113,6 +113,7 @@ public class Helicopter : Unit
 			
 			collider2D.enabled = false;
 			Destroy(gameObject, 1.0f);
+			Death();
 
 			SoundController.Instance.PlaySound("Enemy_Death", false);
 

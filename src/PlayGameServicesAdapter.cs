@@ -95,7 +95,7 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 			Debug.Log(leaderboardIds[i]);
 			// All-time scores for each ID, one request per ID. Results come back through
 			// loadScoresSucceededEvent.
-			PlayGameServices.loadScoresForLeaderboard(leaderboardIds[i], GPGLeaderboardTimeScope.AllTime, false, false);
+			PlayGameServices.loadScoresForLeaderboard(this.GetLeaderboardIDFromIOS(leaderboardIds[i]), GPGLeaderboardTimeScope.AllTime, false, false);
 		}
 	}
 

@@ -115,6 +115,7 @@ public class Ufo : Unit {
 			collider2D.enabled = false;
 			// Fallback removal if the wreck never touches the ground.
 			Destroy(gameObject, 2.0f);
+			Death();
 			IsHited = true;
 		}
 	}

@@ -84,7 +84,7 @@ public class WindowsController : MonoBehaviour
 	#region Implementation
 	/// <summary>
 	/// Walks one hierarchy level per path segment: the matching child is shown and descended into,
-	/// every sibling and its whole subtree is hidden. The list is consumed as it goes.
+	/// every sibling and its whole subtree is hidden. Each level gets the rest of the list as a copy.
 	/// </summary>
 	public void ShowWindowRecoursive(List<string> path, Transform tr, object parameter)
 	{
@@ -108,20 +108,18 @@ public class WindowsController : MonoBehaviour
 						ui.OnWindowShow();
 					}
 
-					path.RemoveAt(0);
-
-					ShowWindowRecoursive(path, tri, parameter);
+					ShowWindowRecoursive(path.Skip(1).ToList(), tri, parameter);
 				}
 				else
 				{
 					// The last segment's child is the target window; it receives the parameter and
 					// becomes ActiveWindowObject.
-					ui.Parameter = parameter;
-
 					ActiveWindowObject = ui;
 
 					if(ui != null)
 					{
+						ui.Parameter = parameter;
+
 						ui.gameObject.SetActive(true);
 
 						if(ui.WindowGameObject != null)
@@ -130,7 +128,7 @@ public class WindowsController : MonoBehaviour
 						ui.OnWindowShow();
 					}
 
-					if(OnWindowChangedEvent != null)
+					if(OnWindowChangedEvent != null && ui != null)
 						OnWindowChangedEvent(ui.WindowPath);
 				}
 			}

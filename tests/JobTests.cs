@@ -37,6 +37,9 @@ public class JobTests : GameTest
 		Assert.Equal("/Chapters", Window);
 		Run("click Back");
 		Assert.Equal("/Main", Window);
+
+		WindowsController.Instance.ShowWindow("/Chapters/Back");
+		Assert.True(buttons[0].transform.parent.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -66,6 +69,7 @@ public class JobTests : GameTest
 		Play(0);
 		Run("wait 10", "press -2.5 0.35", "move -10 -10", "wait 0.05");
 		Assert.Equal(3f, Vector3.Distance(Units.Defender.Dragger.position, Units.Defender.transform.position), 3);
+		Assert.Equal(27f, Units.Defender.MBulletVelocity.magnitude, 3);
 		Run("move -3.2 -0.35", "wait 0.05");
 		Assert.True(Units.Defender.Dragger.gameObject.activeSelf);
 		Assert.True(Units.Defender.TrajectoryRenderer.gameObject.activeSelf);
@@ -92,9 +96,9 @@ public class JobTests : GameTest
 	[InlineData(10, 1)]
 	[InlineData(11, 2)]
 	[InlineData(12, 1)]
-	[InlineData(13, 0)]
-	[InlineData(14, 0)]
-	[InlineData(15, 0)]
+	[InlineData(13, 1)]
+	[InlineData(14, 1)]
+	[InlineData(15, 1)]
 	public void Enemies_EveryKindComesOnAndDiesByItsOwnRules(int type, int kills)
 	{
 		Won(1);
