@@ -14,9 +14,6 @@ public enum FlurryAdPlace
 public class BaseFlurryAdapter<T> : Singleton<T>
 where T : class
 {
-	public BaseFlurryAdapter()
-	{
-	}
 
 	public virtual void StartSession()
 	{

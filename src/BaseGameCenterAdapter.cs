@@ -16,10 +16,6 @@ where T : class
 	/// </summary>
 	public Dictionary<string, Leaderboard> Leaderboards = new Dictionary<string, Leaderboard>();
 
-	public BaseGameCenterAdapter()
-	{
-	}
-
 	public virtual void Authenticate()
 	{
 		throw new MissingMemberException();

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FlurryAndroidAdapter : BaseFlurryAdapter<FlurryAndroidAdapter>
 {
-	public FlurryAndroidAdapter()
-	{
-	}
 
 	public override void StartSession()
 	{

@@ -5,10 +5,6 @@ public class FlurryController : MonoBehaviour
 {
 	public static FlurryAndroidAdapter Instance;
 
-	public FlurryController()
-	{
-	}
-
 	private void Awake()
 	{
 		FlurryController.Instance = Singleton<FlurryAndroidAdapter>.Instance;

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FlurryStubAdapter : BaseFlurryAdapter<FlurryStubAdapter>
 {
-	public FlurryStubAdapter()
-	{
-	}
 
 	protected override void Start()
 	{

@@ -5,7 +5,4 @@ using UnityEngine;
 /// </summary>
 public class FlurryiOSAdapter : BaseFlurryAdapter<FlurryiOSAdapter>
 {
-	public FlurryiOSAdapter()
-	{
-	}
 }

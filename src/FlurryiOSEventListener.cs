@@ -5,7 +5,4 @@ using UnityEngine;
 /// </summary>
 public class FlurryiOSEventListener : MonoBehaviour
 {
-	public FlurryiOSEventListener()
-	{
-	}
 }

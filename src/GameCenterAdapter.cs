@@ -5,7 +5,4 @@ using UnityEngine;
 /// </summary>
 public class GameCenterAdapter : BaseGameCenterAdapter<GameCenterAdapter>
 {
-	public GameCenterAdapter()
-	{
-	}
 }

@@ -8,10 +8,6 @@ public class GameCenterController : MonoBehaviour
 	/// </summary>
 	public static PlayGameServicesAdapter Adapter;
 
-	public GameCenterController()
-	{
-	}
-
 	private void Awake()
 	{
 		GameCenterController.Adapter = Singleton<PlayGameServicesAdapter>.Instance;

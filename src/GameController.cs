@@ -34,10 +34,6 @@ public class GameController : MonoBehaviour
 		}
 	}
 
-	public GameController()
-	{
-	}
-
 	private void Awake()
 	{
 		GameController.Instance = this;

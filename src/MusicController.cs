@@ -4,10 +4,6 @@ public class MusicController : MonoBehaviour
 {
 	public static MusicController Instance;
 
-	public MusicController()
-	{
-	}
-
 	private void Awake()
 	{
 		MusicController.Instance = this;

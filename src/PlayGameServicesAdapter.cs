@@ -17,10 +17,6 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 		}
 	}
 
-	public PlayGameServicesAdapter()
-	{
-	}
-
 	public override void Authenticate()
 	{
 		// Only starts sign-in. The outcome arrives later through GPGManager events, not as a

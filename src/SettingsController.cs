@@ -7,10 +7,6 @@ public class SettingsController : MonoBehaviour
 
 	public Settings SettingsData;
 
-	public SettingsController()
-	{
-	}
-
 	public void Awake()
 	{
 		SettingsController.Instance = this;

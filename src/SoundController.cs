@@ -16,10 +16,6 @@ public class SoundController : MonoBehaviour
 
 	public float BoxSoundLimit = 0.15f;
 
-	public SoundController()
-	{
-	}
-
 	private void Awake()
 	{
 		SoundController.Instance = this;

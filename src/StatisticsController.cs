@@ -6,10 +6,6 @@ public class StatisticsController : MonoBehaviour
 
 	public Statistics StatisticsData;
 
-	public StatisticsController()
-	{
-	}
-
 	public void Awake()
 	{
 		StatisticsController.Instance = this;

@@ -14,10 +14,6 @@ public class StubGCAdapter : BaseGameCenterAdapter<StubGCAdapter>
 		}
 	}
 
-	public StubGCAdapter()
-	{
-	}
-
 	public override void Authenticate()
 	{
 	}
