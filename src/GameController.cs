@@ -187,33 +187,32 @@ public class GameController : MonoBehaviour
 				// seconds since the previous one. CurrentUnitNumber is the index into UnitsTypes.
 				if (UnitsController.Instance.CurrentUnitNumber < ChaptersController.Instance.CurrentStageSettings.UnitsTypes.Count && Time.time - UnitsController.Instance.SpawnTime > ChaptersController.Instance.CurrentStageSettings.Delay)
 				{
-					int item = ChaptersController.Instance.CurrentStageSettings.UnitsTypes[UnitsController.Instance.CurrentUnitNumber];
+					int unitType = ChaptersController.Instance.CurrentStageSettings.UnitsTypes[UnitsController.Instance.CurrentUnitNumber];
 					// Type 0 is a gap with no spawn. If every entry from here on is 0, stageIsOver
 					// lets the stage end without stepping through the rest. Example: {2,1,0,0} is
 					// won at index 2, one Delay sooner than waiting for index 4.
-					if (item == 0)
+					if (unitType == 0)
 					{
-						bool flag = false;
-						int currentUnitNumber = UnitsController.Instance.CurrentUnitNumber;
-						for (int i = currentUnitNumber; i < ChaptersController.Instance.CurrentStageSettings.UnitsTypes.Count; i++)
+						bool onlyGapsLeft = false;
+						for (int i = UnitsController.Instance.CurrentUnitNumber; i < ChaptersController.Instance.CurrentStageSettings.UnitsTypes.Count; i++)
 						{
 							if (ChaptersController.Instance.CurrentStageSettings.UnitsTypes[i] != 0)
 							{
-								flag = false;
+								onlyGapsLeft = false;
 								break;
 							}
 							else
 							{
-								flag = true;
+								onlyGapsLeft = true;
 							}
 						}
-						this.stageIsOver = flag;
+						this.stageIsOver = onlyGapsLeft;
 					}
 					else
 					{
-						// item also indexes SpawnPoints, so every nonzero type needs a spawn point
-						// at that index.
-						UnitsController.Instance.SpawnUnit(ChaptersController.Instance.CurrentStageSettings.UnitsTypes[UnitsController.Instance.CurrentUnitNumber], UnitsController.Instance.SpawnPoints[item], UnitsController.Instance.GetFreeStopPoint);
+						// unitType also indexes SpawnPoints, so every nonzero type needs a spawn
+						// point at that index.
+						UnitsController.Instance.SpawnUnit(unitType, UnitsController.Instance.SpawnPoints[unitType], UnitsController.Instance.GetFreeStopPoint);
 					}
 					UnitsController.Instance.CurrentUnitNumber++;
 					UnitsController.Instance.SpawnTime = Time.time;

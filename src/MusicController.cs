@@ -30,18 +30,18 @@ public class MusicController : MonoBehaviour
 	{
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			AudioSource component = base.transform.GetChild(i).audio;
+			AudioSource track = base.transform.GetChild(i).audio;
 			if (!SettingsController.Instance.SettingsData.IsMusicEnabled)
 			{
-				component.Stop();
+				track.Stop();
 			}
-			else if (!(component.name == name))
+			else if (track.name != name)
 			{
-				component.Stop();
+				track.Stop();
 			}
-			else if (!component.isPlaying)
+			else if (!track.isPlaying)
 			{
-				component.Play();
+				track.Play();
 			}
 		}
 	}

@@ -166,40 +166,38 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 	/// </summary>
 	private string GetLeaderboardIOSID(string androidID)
 	{
-		string empty = string.Empty;
-		string str = androidID;
-		if (str == "YOUR_LEADERBOARD_ID_1")
+		string id = string.Empty;
+		if (androidID == "YOUR_LEADERBOARD_ID_1")
 		{
-			empty = "notewar.leaderboard.1";
+			id = "notewar.leaderboard.1";
 		}
-		else if (str == "YOUR_LEADERBOARD_ID_2")
+		else if (androidID == "YOUR_LEADERBOARD_ID_2")
 		{
-			empty = "notewar.leaderboard.2";
+			id = "notewar.leaderboard.2";
 		}
 		else
 		{
 			Debug.LogWarning(string.Concat("BAD ANDROID LEADERBOARD ID PASSED. ", androidID));
 		}
-		return empty;
+		return id;
 	}
 
 	private string GetLeaderboardIDFromIOS(string iosID)
 	{
-		string empty = string.Empty;
-		string str = iosID;
-		if (str == "notewar.leaderboard.1")
+		string id = string.Empty;
+		if (iosID == "notewar.leaderboard.1")
 		{
-			empty = "YOUR_LEADERBOARD_ID_1";
+			id = "YOUR_LEADERBOARD_ID_1";
 		}
-		else if (str == "notewar.leaderboard.2")
+		else if (iosID == "notewar.leaderboard.2")
 		{
-			empty = "YOUR_LEADERBOARD_ID_2";
+			id = "YOUR_LEADERBOARD_ID_2";
 		}
 		else
 		{
 			Debug.LogWarning(string.Concat("BAD ANDROID (iosID) LEADERBOARD ID PASSED. ", iosID));
 		}
-		return empty;
+		return id;
 	}
 
 	/// <summary>
@@ -208,32 +206,31 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 	/// </summary>
 	private string GetAchievementIDFromIOS(string iosID)
 	{
-		string empty = string.Empty;
-		string str = iosID;
-		if (str == "notewar.achievement.1")
+		string id = string.Empty;
+		if (iosID == "notewar.achievement.1")
 		{
-			empty = "YOUR_ACHIEVEMENT_ID_1";
+			id = "YOUR_ACHIEVEMENT_ID_1";
 		}
-		else if (str == "notewar.achievement.2")
+		else if (iosID == "notewar.achievement.2")
 		{
-			empty = "YOUR_ACHIEVEMENT_ID_2";
+			id = "YOUR_ACHIEVEMENT_ID_2";
 		}
-		else if (str == "notewar.achievement.3")
+		else if (iosID == "notewar.achievement.3")
 		{
-			empty = "YOUR_ACHIEVEMENT_ID_3";
+			id = "YOUR_ACHIEVEMENT_ID_3";
 		}
-		else if (str == "notewar.achievement.4")
+		else if (iosID == "notewar.achievement.4")
 		{
-			empty = "YOUR_ACHIEVEMENT_ID_4";
+			id = "YOUR_ACHIEVEMENT_ID_4";
 		}
-		else if (str == "notewar.achievement.5")
+		else if (iosID == "notewar.achievement.5")
 		{
-			empty = "YOUR_ACHIEVEMENT_ID_5";
+			id = "YOUR_ACHIEVEMENT_ID_5";
 		}
 		else
 		{
 			Debug.LogWarning("BAD IOS ACHIEVEMENT ID PASSED.");
 		}
-		return empty;
+		return id;
 	}
 }

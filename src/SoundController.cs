@@ -38,13 +38,13 @@ public class SoundController : MonoBehaviour
 			{
 				if (this.Sounds[i].name.Contains((name == null ? element.name : name)))
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.Sounds[i], element.position, element.rotation) as GameObject;
-					gameObject.transform.parent = base.transform;
-					AudioSource component = gameObject.GetComponent<AudioSource>();
+					GameObject sound = UnityEngine.Object.Instantiate(this.Sounds[i], element.position, element.rotation) as GameObject;
+					sound.transform.parent = base.transform;
+					AudioSource audioSource = sound.GetComponent<AudioSource>();
 					// Lowers pitch by up to 0.1 so repeats don't sound identical. The copy is
 					// destroyed after its clip length.
-					component.pitch = component.pitch + UnityEngine.Random.Range(-0.1f, 0f);
-					UnityEngine.Object.Destroy(gameObject, gameObject.GetComponent<AudioSource>().clip.length);
+					audioSource.pitch = audioSource.pitch + UnityEngine.Random.Range(-0.1f, 0f);
+					UnityEngine.Object.Destroy(sound, audioSource.clip.length);
 					this.InstantiatedAudioSourceTime = Time.time;
 					break;
 				}
@@ -62,19 +62,19 @@ public class SoundController : MonoBehaviour
 		{
 			for (int i = 0; i < base.transform.childCount; i++)
 			{
-				AudioSource component = base.transform.GetChild(i).audio;
-				if (component.name == name)
+				AudioSource audioSource = base.transform.GetChild(i).audio;
+				if (audioSource.name == name)
 				{
 					if (checkIsPlaying)
 					{
-						if (!component.isPlaying)
+						if (!audioSource.isPlaying)
 						{
-							component.Play();
+							audioSource.Play();
 						}
 					}
 					else
 					{
-						component.Play();
+						audioSource.Play();
 					}
 				}
 			}

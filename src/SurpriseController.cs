@@ -81,7 +81,7 @@ public class SurpriseController : MonoBehaviour
                 {
                     CurrentSurpriseIndex = 0;
                 }
-                var surprise = Object.Instantiate(Surprises[CurrentSurpriseIndex], Shadow.transform.position, Quaternion.identity);
+                Object.Instantiate(Surprises[CurrentSurpriseIndex], Shadow.transform.position, Quaternion.identity);
                 IsSurpriseInstantiated = true;
                 CurrentSurpriseIndex = CurrentSurpriseIndex + 1;
             }

@@ -47,7 +47,7 @@ public class UIWinViewController : UIViewController
 
 		// The damage passed in is the tower HP lost this stage, the stage setting's full HP minus
 		// the tower's remaining HP.
-		var previousScore = ChaptersController.Instance.ComputeProgress(
+		ChaptersController.Instance.ComputeProgress(
 				ChaptersController.Instance.CurrentChapterNumber,
 				ChaptersController.Instance.CurrentStageNumber,
 				ChaptersController.Instance.CurrentStageSettings.TowerHP - UnitsController.Instance.Tower.HP);
