@@ -54,7 +54,7 @@ public class ChaptersController : MonoBehaviour
 
 	public void Save()
 	{
-		this.Chapters.SaveToPersistentDataPath<List<Chapter>>("Chapters");
+		this.Chapters.SaveToPersistentDataPath("Chapters");
 	}
 
 	public void SetupStage(int stage)

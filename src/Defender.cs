@@ -112,7 +112,7 @@ public class Defender : MonoBehaviour
 	private void Dragging()
 	{
 		Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		Vector2 p = (Vector2)(mousePos - transform.position);   // vector from catapult pivot position to mouse position
+		Vector2 p = mousePos - transform.position;   // vector from catapult pivot position to mouse position
 		_stretch = p.sqrMagnitude;  // actual stretch distance
 
 		// restrict catapult pull within the stretch circle

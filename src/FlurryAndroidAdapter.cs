@@ -31,12 +31,12 @@ public class FlurryAndroidAdapter : BaseFlurryAdapter<FlurryAndroidAdapter>
 
 	public override void IsAdAvailableForSpace(string space, FlurryAdPlace adPlace)
 	{
-		FlurryAndroid.checkIfAdIsAvailable(space, this.AdPlaceToAdPlacement(adPlace), (long)1);
+		FlurryAndroid.checkIfAdIsAvailable(space, this.AdPlaceToAdPlacement(adPlace), 1);
 	}
 
 	public override void DisplayAdForSpace(string space, FlurryAdPlace adPlace)
 	{
-		FlurryAndroid.displayAd(space, FlurryAdPlacement.Standard, (long)1000);
+		FlurryAndroid.displayAd(space, FlurryAdPlacement.Standard, 1000);
 		Debug.Log("----------------------> DISPLAYING AD FOR SPACE !!!! <----------------------");
 	}
 
@@ -48,7 +48,7 @@ public class FlurryAndroidAdapter : BaseFlurryAdapter<FlurryAndroidAdapter>
 
 	public override void FetchAndDisplayAdForSpace(string space, FlurryAdPlace adPlace)
 	{
-		FlurryAndroid.displayAd(space, this.AdPlaceToAdPlacement(adPlace), (long)1);
+		FlurryAndroid.displayAd(space, this.AdPlaceToAdPlacement(adPlace), 1);
 		Debug.Log("----------------------> DISPLAYING AD !!!! <----------------------");
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class FlurryController : MonoBehaviour
@@ -15,7 +14,7 @@ public class FlurryController : MonoBehaviour
 	{
 		// Subscribed in Start, not Awake, because GameController.Instance is only assigned in
 		// GameController's own Awake.
-		GameController.Instance.OnGameStateChangedEvent += new Action<GameController.GameState>(this.OnGameStateChanged);
+		GameController.Instance.OnGameStateChangedEvent += this.OnGameStateChanged;
 	}
 
 	public void OnGameStateChanged(GameController.GameState state)

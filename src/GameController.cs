@@ -128,7 +128,7 @@ public class GameController : MonoBehaviour
 		this.State = GameController.GameState.CountScores;
 		this.Reset();
 		// Reset has just hidden every window, so only the result window stays visible.
-		WindowsController.Instance.ShowWindow((!isWin ? "/Loose" : "/Win"));
+		WindowsController.Instance.ShowWindow(isWin ? "/Win" : "/Loose");
 	}
 
 	public void Pause()

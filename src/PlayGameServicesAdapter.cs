@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,12 +31,12 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 		// Handlers are attached before Authenticate runs, so sign-in success or failure always has
 		// a listener. loadScoresSucceededEvent gets two handlers: one stores the scores, the other
 		// only logs.
-		GPGManager.authenticationSucceededEvent += new Action<string>(this.OnPlayerAuthenticated);
-		GPGManager.loadScoresSucceededEvent += new Action<List<GPGScore>>(this.OnLeaderboardLoaded);
-		GPGManager.authenticationFailedEvent += new Action<string>(this.OnAuthFailedHandler);
-		GPGManager.loadScoresFailedEvent += new Action<string, string>(this.OnLoadScoresFailedHandler);
-		GPGManager.loadScoresSucceededEvent += new Action<List<GPGScore>>(this.OnLoadScoresSuccededHandler);
-		GPGManager.profileImageLoadedAtPathEvent += new Action<string>(this.OnLoadedImagePathHandler);
+		GPGManager.authenticationSucceededEvent += this.OnPlayerAuthenticated;
+		GPGManager.loadScoresSucceededEvent += this.OnLeaderboardLoaded;
+		GPGManager.authenticationFailedEvent += this.OnAuthFailedHandler;
+		GPGManager.loadScoresFailedEvent += this.OnLoadScoresFailedHandler;
+		GPGManager.loadScoresSucceededEvent += this.OnLoadScoresSuccededHandler;
+		GPGManager.profileImageLoadedAtPathEvent += this.OnLoadedImagePathHandler;
 		this.Authenticate();
 		base.Start();
 	}
@@ -126,7 +125,7 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 		}
 	}
 
-	private void OnLoadedImagePathHandler(string obj)
+	private void OnLoadedImagePathHandler(string path)
 	{
 	}
 
@@ -142,10 +141,10 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 
 	private void OnLoadScoresFailedHandler(string arg1, string arg2)
 	{
-		Debug.Log(string.Concat(new string[] { "FAILED TO LOAD LEADERBOARDS : ", arg1, " --- ", arg2 }));
+		Debug.Log(string.Concat("FAILED TO LOAD LEADERBOARDS : ", arg1, " --- ", arg2));
 	}
 
-	private void OnLoadScoresSuccededHandler(List<GPGScore> obj)
+	private void OnLoadScoresSuccededHandler(List<GPGScore> scores)
 	{
 		Debug.Log("LEADERBOARDS LOADED.");
 	}
@@ -155,9 +154,9 @@ public class PlayGameServicesAdapter : BaseGameCenterAdapter<PlayGameServicesAda
 		Debug.Log(string.Concat("Google Auth OK: ", param));
 	}
 
-	private void OnAuthFailedHandler(string obj)
+	private void OnAuthFailedHandler(string error)
 	{
-		Debug.Log(string.Concat("Google Auth Failed: ", obj));
+		Debug.Log(string.Concat("Google Auth Failed: ", error));
 	}
 
 	/// <summary>

@@ -17,7 +17,7 @@ public class SettingsController : MonoBehaviour
 	{
 		// Prompts when more than ReviewDelay days have passed since the last prompt, or whenever
 		// the current stage is 15. The date resets after either. Settings are saved every time.
-		if (DateTime.Now.Subtract(this.SettingsData.ReviewLastDate).TotalDays > (double)this.SettingsData.ReviewDelay || ChaptersController.Instance.CurrentStageNumber == 15)
+		if (DateTime.Now.Subtract(this.SettingsData.ReviewLastDate).TotalDays > this.SettingsData.ReviewDelay || ChaptersController.Instance.CurrentStageNumber == 15)
 		{
 			EtceteraAndroid.askForReviewNow("Leave as a review.", "Please rate the game.", false);
 			this.SettingsData.ReviewLastDate = DateTime.Now;
@@ -48,7 +48,7 @@ public class SettingsController : MonoBehaviour
 
 	public void Save()
 	{
-		this.SettingsData.SaveToPersistentDataPath<Settings>("Settings");
+		this.SettingsData.SaveToPersistentDataPath("Settings");
 	}
 
 	private void Start()

@@ -36,7 +36,7 @@ public class SoundController : MonoBehaviour
 		{
 			for (int i = 0; i < this.Sounds.Count; i++)
 			{
-				if (this.Sounds[i].name.Contains((name == null ? element.name : name)))
+				if (this.Sounds[i].name.Contains(name == null ? element.name : name))
 				{
 					GameObject sound = UnityEngine.Object.Instantiate(this.Sounds[i], element.position, element.rotation) as GameObject;
 					sound.transform.parent = base.transform;

@@ -35,6 +35,6 @@ public class StatisticsController : MonoBehaviour
 
 	public void Save()
 	{
-		this.StatisticsData.SaveToPersistentDataPath<Statistics>("Statistics");
+		this.StatisticsData.SaveToPersistentDataPath("Statistics");
 	}
 }

@@ -8,6 +8,6 @@ public class Tower : MonoBehaviour {
 
 	void Update () {
 		// Health fraction of the stage's starting tower HP, e.g. 50 of 200 shows 0.5.
-		ProgressBar.Value = (float)HP / (float)ChaptersController.Instance.CurrentStageSettings.TowerHP;
+		ProgressBar.Value = (float)HP / ChaptersController.Instance.CurrentStageSettings.TowerHP;
 	}
 }

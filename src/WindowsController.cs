@@ -66,7 +66,7 @@ public class WindowsController : MonoBehaviour
 
 		// Empty entries are dropped, so "/Main" and "Main/" both resolve to the single segment
 		// "Main". An empty path leaves no segment to match.
-		var pathSequence = path.Split(new char[]{ '/' }, System.StringSplitOptions.RemoveEmptyEntries).ToList<string>();
+		var pathSequence = path.Split(new char[]{ '/' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
 
 		ShowWindowRecoursive(pathSequence, transform, null);
 	}
@@ -75,7 +75,7 @@ public class WindowsController : MonoBehaviour
 	{
 	 	ActivePath = path;
 
-		var pathSequence = path.Split(new char[]{ '/' }, System.StringSplitOptions.RemoveEmptyEntries).ToList<string>();
+		var pathSequence = path.Split(new char[]{ '/' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
 
 		ShowWindowRecoursive(pathSequence, transform, parameter);
 	}
