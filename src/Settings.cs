@@ -1,5 +1,8 @@
 using System;
 
+/// <summary>
+/// Defaults for a first run: sound and music on, review prompt not yet shown.
+/// </summary>
 [Serializable]
 public class Settings
 {
@@ -8,8 +11,5 @@ public class Settings
 	public bool IsSideControlEnabled = false;
 	public bool IsReviewShown = false;
 	public DateTime ReviewLastDate = new DateTime();
-	/// <summary>
-	/// Defaults for a first run: sound and music on, review prompt not yet shown.
-	/// </summary>
 	public int ReviewDelay = 3;
 }
