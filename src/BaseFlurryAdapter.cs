@@ -14,7 +14,6 @@ public enum FlurryAdPlace
 public class BaseFlurryAdapter<T> : Singleton<T>
 where T : class
 {
-
 	public virtual void StartSession()
 	{
 		throw new MissingMemberException();

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FlurryAndroidAdapter : BaseFlurryAdapter<FlurryAndroidAdapter>
 {
-
 	public override void StartSession()
 	{
 		if (!string.IsNullOrEmpty("YOUR_FLURRY_API_KEY"))

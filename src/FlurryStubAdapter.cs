@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FlurryStubAdapter : BaseFlurryAdapter<FlurryStubAdapter>
 {
-
 	protected override void Start()
 	{
 		base.Start();
