@@ -37,7 +37,7 @@ public class ChaptersController : MonoBehaviour
 	private void Awake()
 	{
 		ChaptersController.Instance = this;
-		this.StagesSettings = JsonSerializer.Deserialize<List<StageSettings>>(Resources.Load<TextAsset>("StageSettings").text, new JsonSerializerOptions { IncludeFields = true });
+		this.StagesSettings = JsonSerializer.Deserialize<List<StageSettings>>(Resources.Load<TextAsset>("StageSettings").text, ExtensionMethods.JsonOptions);
 		this.Load();
 	}
 

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class ExtensionMethods
 {
-	private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
+	public static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
 	/// <summary>
 	/// Returns null (the default) when nothing is saved under that name.
